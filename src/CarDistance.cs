@@ -43,6 +43,7 @@ public class CarDistance : MonoBehaviour
         CarScore = currentDistance * 2;
         
         distanceText.text = "Distance: " + carCoveredDistance.ToString() + "m";
+        ScoreText.text = "Score: " + CarScore.ToString();
 
     }
 

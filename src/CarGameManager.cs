@@ -165,7 +165,7 @@ public class CarGameManager : MonoBehaviour
             LightningEffect.Play();
             
 
-            GameObject lightDestroy = GameObject.Find("Eternal Light(Clone");
+            GameObject lightDestroy = GameObject.Find("Eternal Light(Clone)");
             Destroy(lightDestroy, 5f);
             StartCoroutine(lightDelay());
             Destroy(lightObj, 3f);

@@ -94,12 +94,23 @@ public class Levels : MonoBehaviour
 		case 15: Timer=320;break;
 		}
 
-		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level"+PlayerPrefs.GetInt("Level")+1+" : Started");
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level"+(PlayerPrefs.GetInt("Level")+1)+" : Started");
+
+		// The excavator loads the truck from the start, in a level that has one.
+		if (PlayerPrefs.GetInt("Level") < Escavtor.Length && Escavtor[PlayerPrefs.GetInt("Level")])
+			StartCoroutine(RototeExc());
 
     }
 	
 	// Update is called once per frame
 	void Update () {
+		// The time limit runs down while the level is played; flag is set once it is complete.
+		if (donePressed && !Paused && !LF && flag == 0) {
+			Timer -= Time.deltaTime;
+			if (Timer <= 0)
+				failedBool = true;
+		}
+
 		// failedBool is static and is set from outside this class. It is cleared at the end of
 		// this block, so each failure is handled only once.
 		if(failedBool){
@@ -115,17 +126,18 @@ public class Levels : MonoBehaviour
 				levelFailedSound.Play();
 			}
 			StartCoroutine(Dialog());
-			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level"+PlayerPrefs.GetInt("Level")+1+" : Failed");
+			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level"+(PlayerPrefs.GetInt("Level")+1)+" : Failed");
 			failedBool=false;
         }
 
         if (FindObjectOfType<ArrowPointer> () != null) {
-			// This branch handles the level being completed. LC is set to true inside it, so its
-			// !LC guard lets the completion work run only once.
-			if (FindObjectOfType<ArrowPointer> ().CheckPoint == 0 && !LF && !Paused && !LC) {
+			// This branch handles the level being completed. LC is set to true inside it and cleared
+			// again by Dialog, so flag, set below, lets the completion work run only once.
+			if (FindObjectOfType<ArrowPointer> ().CheckPoint == 0 && !LF && !Paused && !LC && flag == 0) {
 				Debug.LogError ("LC =True");
 
                 LC = true;
+                StartCoroutine (Dialog ());
 				BusCam.SetActive (false);
 				GameObject.FindWithTag ("Player").GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezePositionZ;
 				GamePlay.SetActive (false);
@@ -136,7 +148,7 @@ public class Levels : MonoBehaviour
 					flag = 1;
                 }
 
-                GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level" + PlayerPrefs.GetInt("Level") + 1 + " : Completed");
+                GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level" + (PlayerPrefs.GetInt("Level") + 1) + " : Completed");
 
                 // This unlocks the next level only when that raises LevelLock and the level index
                 // is below 10. For example, finishing index 4 raises LevelLock to 5.

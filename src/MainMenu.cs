@@ -162,20 +162,21 @@ public class MainMenu : MonoBehaviour {
 		else{
 			BtnLock.SetActive (false);
 			BtnSelect.SetActive (true);
+			BtnBuy.SetActive (false);
 			txtPrice.enabled = false;
 		}
 		
 		
 		txtCoins.text=PlayerPrefs.GetInt ("Coins").ToString();
 		
-		// GetKey is true on every frame the key is held, so the selection keeps cycling. It wraps
-		// within 1–3.
-		if(Input.GetKey(KeyCode.LeftArrow)){
+		// GetKeyDown is true only on the frame the key goes down, so one press steps one truck. It
+		// wraps within 1–3.
+		if(Input.GetKeyDown(KeyCode.LeftArrow)){
 			TruckNum--;
 			if(TruckNum < 1)
 				TruckNum=3;
 		}
-		if(Input.GetKey(KeyCode.RightArrow)){
+		if(Input.GetKeyDown(KeyCode.RightArrow)){
 			TruckNum++;
 			if(TruckNum > 3)
 				TruckNum=1;
@@ -237,6 +238,7 @@ public class MainMenu : MonoBehaviour {
 		MenuDialog.SetActive (true);
 	}
 	public void BtnPlay(){source.PlayOneShot(BtnClick);
+		PlayerPrefs.SetInt ("FirstTime", 1);
 		SceneManager.LoadScene ("LoadingScene");}
 	
 	public void moreGames(){

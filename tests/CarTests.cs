@@ -11,6 +11,7 @@ public class CarTests : Play
 		StartLevel (0);
 		Run ("move Truck 3 0 4");
 		Assert.Equal ("Distance: 5m", Get<Text> ("DistanceText").text);
+		Assert.Equal ("Score: 10", Get<Text> ("ScoreText").text);
 	}
 
 	[Fact]
@@ -51,10 +52,13 @@ public class CarTests : Play
 		Run ("enter lighting");
 		Assert.False (Get<MeshRenderer> ("CarBody").enabled);
 		Assert.True (Active ("LightObj"));
+		Assert.NotNull (Obj ("Eternal Light(Clone)"));
 		Run ("wait 1");
 		Assert.Equal (-50, Obj ("LightningPanel").transform.position.x);
 		Assert.EndsWith ("sec", Get<Text> ("LightTimerText").text);
-		Run ("wait 9.2");
+		Run ("wait 4.1");
+		Assert.Null (Obj ("Eternal Light(Clone)"));
+		Run ("wait 5.1");
 		Assert.False (Get<CarGameManager> ("Truck").lightCollisionBool);
 		Assert.False (Active ("LightObj"));
 		Run ("wait 0.3");

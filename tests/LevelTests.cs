@@ -11,10 +11,24 @@ public class LevelTests : Play
 		Assert.Equal (Obj ("InstPoint").transform.position, Obj ("Truck").transform.position);
 		Assert.Equal (Obj ("BikePos").transform.position, Obj ("Bike").transform.position);
 		Assert.Equal (80, Get<Levels> ("Levels").Timer);
-		Assert.Contains ("analytics: Level", Log.ToString ());
+		Assert.Contains ("analytics: Level3 : Started", Log.ToString ());
 		Assert.False (Active ("GamePlay"));
 		Run ("click onDone");
 		Assert.True (Active ("GamePlay") && Active ("DistanceImage") && !Active ("MissionDetailBox"));
+	}
+
+	[Fact]
+	public void TheTimeLimitRunsWhilePlayedFailsTheLevelAndReviveRestoresIt ()
+	{
+		StartLevel (0);
+		Run ("click BtnPause", "wait 10", "click BtnResume", "wait 59");
+		Assert.False (Active ("GODialog"));
+		Run ("wait 1");
+		Assert.True (Active ("GODialog"));
+		Run ("click BtnRevive");
+		Assert.True (Active ("GamePlay") && !Active ("GODialog"));
+		Run ("wait 1");
+		Assert.Equal (59, Get<Levels> ("Levels").Timer, 1);
 	}
 
 	[Fact]
@@ -41,16 +55,29 @@ public class LevelTests : Play
 		Assert.Equal (0, Get<ArrowPointer> ("Arrow").CheckPoint);
 		Assert.Equal (4, Pref ("LevelLock"));
 		Assert.False (Get<MeshRenderer> ("ArrowMesh").enabled);
-		Assert.Contains ("Completed", Log.ToString ());
+		Assert.False (Active ("LCDialog"));
+		Run ("wait 3");
+		Assert.True (Active ("LCDialog") && Active ("FbRing") && !Active ("TwitterRing"));
+		Assert.True (Active ("RateDialog") && Active ("RateCoinsHint"));
+		Assert.Equal (400, Pref ("Coins"));
+		Assert.Contains ("sound: LevelCompleteSound", Log.ToString ());
+		Run ("wait 4");
+		Assert.Equal (400, Pref ("Coins"));
+		Assert.Equal (2, Log.ToString ().Split ("Level4 : Completed").Length);
 	}
 
 	[Fact]
-	public void AtIndexNineNextIsHidden ()
+	public void AtIndexNineNextIsHiddenAndTheRateDialogComesASecondLater ()
 	{
-		StartLevel (9);
+		StartLevel (9, "fbStatus=1");
 		Finish ();
 		Assert.False (Active ("BtnNext"));
 		Assert.Equal (10, Pref ("LevelLock"));
+		Run ("wait 3");
+		Assert.True (Active ("TwitterRing") && !Active ("FbRing"));
+		Assert.False (Active ("RateDialog"));
+		Run ("wait 1");
+		Assert.True (Active ("RateDialog"));
 	}
 
 	[Fact]
@@ -60,7 +87,7 @@ public class LevelTests : Play
 		Run ("move Bike 20 0 40", "wait 0.1");
 		Assert.True (Active ("GODialog") && !Active ("GamePlay"));
 		Assert.Contains ("sound: LevelFailedSound", Log.ToString ());
-		Assert.Contains ("Failed", Log.ToString ());
+		Assert.Contains ("analytics: Level1 : Failed", Log.ToString ());
 	}
 
 	[Fact]
@@ -105,10 +132,14 @@ public class LevelTests : Play
 	[Fact]
 	public void RatingOpensTheStoreAndPaysOnce ()
 	{
-		StartLevel (0);
+		StartLevel (3);
+		Finish ();
+		Run ("wait 3", "click onRateUsLater");
+		Assert.False (Active ("RateDialog"));
 		Run ("click onRateUsYes", "click onRateUsYes");
 		Assert.Contains ("url: market://details?id=com.example.placeholder", Log.ToString ());
-		Assert.Equal (50, Pref ("Coins"));
+		Assert.Equal (450, Pref ("Coins"));
+		Assert.False (Active ("RateCoinsHint"));
 	}
 
 	[Fact]
@@ -128,6 +159,28 @@ public class LevelTests : Play
 		StartLevel (0);
 		Run ("click fbBack", "click twitterBack", "click FB", "click Twiter");
 		Assert.Equal (0, Pref ("Coins"));
+	}
+
+	[Fact]
+	public void TheExcavatorTurnsAfterThreeSecondsAndDropsItsLoadASecondLater ()
+	{
+		StartLevel (1);
+		Run ("wait 2.8");
+		Assert.False (Get<Rotate> ("Excavator").enabled);
+		Run ("wait 0.3");
+		Assert.True (Get<Rotate> ("Excavator").enabled);
+		Assert.DoesNotContain ("Drop", Log.ToString ());
+		Run ("wait 1");
+		Assert.Contains ("animation: Excavator Drop True", Log.ToString ());
+		Assert.NotEqual (Quaternion.identity, Obj ("Excavator").transform.rotation);
+	}
+
+	[Fact]
+	public void ALevelWithoutAnExcavatorRunsOn ()
+	{
+		StartLevel (0);
+		Run ("wait 4.2");
+		Assert.False (Get<Rotate> ("Excavator").enabled);
 	}
 
 	[Fact]

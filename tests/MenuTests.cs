@@ -20,6 +20,24 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void PointersFollowInOrderPlaySettingsMoreGames ()
+	{
+		Start ();
+		Run ("click BtnPlay", "wait 0.1");
+		Assert.Equal ("GamePlay", Scene);
+		Run ("click BtnMenu", "wait 0.1");
+		Assert.True (Active ("settingPointer") && !Active ("playBtnPointer") && !Active ("moreGamesPointer"));
+		Assert.True (Get<Button> ("BtnSettings").enabled && Get<Button> ("BtnMoreGames").enabled);
+		Run ("click BtnSettings");
+		Assert.False (Active ("settingPointer"));
+		Run ("click BtnPlay", "wait 0.1", "click BtnMenu", "wait 0.1");
+		Assert.True (Active ("moreGamesPointer"));
+		Run ("click moreGames");
+		Assert.False (Active ("moreGamesPointer"));
+		Assert.Contains ("url: market://search?q=pub:SampleGames", Log.ToString ());
+	}
+
+	[Fact]
 	public void LevelButtonsFollowLevelLock ()
 	{
 		Start ("LevelLock=2");
@@ -65,13 +83,15 @@ public class MenuTests : Play
 		Assert.Equal ("800", Get<Text> ("txtPrice").text);
 		Run ("key RightArrow");
 		Assert.True (Active ("Truck1") && Active ("BtnSelect"));
-		Run ("click NextTruck");
+		Input.Hold (KeyCode.RightArrow);
+		Run ("wait 0.1");
+		Input.Release ();
 		Assert.True (Active ("BtnBuy") && !Active ("BtnLock"));
 		Assert.Equal (2, Pref ("CurrentTruck"));
 		Run ("click btnBuy");
 		Assert.Equal (100, Pref ("Coins"));
 		Assert.Equal (1, Pref ("Truck2Lock"));
-		Assert.True (Active ("BtnSelect"));
+		Assert.True (Active ("BtnSelect") && !Active ("BtnBuy"));
 	}
 
 	[Fact]
