@@ -57,9 +57,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours ())
 				if (b.started && b.enabled && b.Runs)
 					b.Call ("Update");
-			routines.RemoveAll (r => r.owner != null && !r.owner.Runs);
 			foreach (Routine r in routines.ToList ())
-				if ((r.owner == null || r.owner.Runs) && r.frame < frameCount && Time.time >= r.wakeAt)
+				if (r.owner != null && !r.owner.Runs)
+					routines.Remove (r); // its behaviour went or was deactivated
+				else if (r.frame < frameCount && Time.time >= r.wakeAt)
 					Advance (r);
 			SceneManager.Load ();
 		}
