@@ -129,8 +129,8 @@ public class CarGameManager : MonoBehaviour
             Blur.GetComponent<CameraMotionBlur>().enabled = true;
             rigidBody.GetComponent<Rigidbody>().drag = 0;
             col.transform.localRotation = Quaternion.Euler(0,0,0);
-            GameObject batteryObj = Instantiate((UnityEngine.Object)BatteryEffect,col.transform.position,Quaternion.Euler(0,0,0)) as GameObject;
-            BatteryEffect.Play();
+            GameObject batteryObj = Instantiate(BatteryEffect.gameObject,col.transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+            batteryObj.GetComponent<ParticleSystem>().Play();
             Destroy(batteryObj, 1f);
             Destroy(col.gameObject);
             // Every pickup kind decrements this same counter, not only batteries.
@@ -152,17 +152,18 @@ public class CarGameManager : MonoBehaviour
             // reach 1.69 and still drop straight back to 1.
             transform.localScale = new Vector3(this.transform.localScale.x * 1.3f, this.transform.localScale.y*1.3f, this.transform.localScale.z*1.3f);
             rigidBody.GetComponent<Rigidbody>().mass = 1000f;
-            GameObject cupEffectObj = Instantiate((UnityEngine.Object)CupEffect, col.transform.position, col.transform.rotation) as GameObject;
-            CupEffect.Play();
+            GameObject cupEffectObj = Instantiate(CupEffect.gameObject, col.transform.position, col.transform.rotation) as GameObject;
+            cupEffectObj.GetComponent<ParticleSystem>().Play();
             Destroy(cupEffectObj, 3f);
             Destroy(col.gameObject);
             probsSpawning.numberofBatteries -= 1;
             StartCoroutine(cupDelay());
         }
         if (col.gameObject.tag == "lighting") {
+            LightningCollisionPanel.SetActive(true);
             LeanTween.moveX(LightningCollisionPanel.GetComponent<RectTransform>(), -50, 0.1f).setDelay(0.1f);
-            GameObject lightObj = Instantiate((UnityEngine.Object)LightningEffect, col.transform.position, col.transform.rotation) as GameObject;
-            LightningEffect.Play();
+            GameObject lightObj = Instantiate(LightningEffect.gameObject, col.transform.position, col.transform.rotation) as GameObject;
+            lightObj.GetComponent<ParticleSystem>().Play();
             
 
             GameObject lightDestroy = GameObject.Find("Eternal Light(Clone)");
@@ -280,14 +281,14 @@ public class CarGameManager : MonoBehaviour
     }
     void explosionSpawn() {
 
-        GameObject explosion = Instantiate((UnityEngine.Object)CarExplosion,transform.position,Quaternion.Euler(new Vector3(270,90f,0))) as GameObject;
-        CarExplosion.Play();
+        GameObject explosion = Instantiate(CarExplosion.gameObject,transform.position,Quaternion.Euler(new Vector3(270,90f,0))) as GameObject;
+        explosion.GetComponent<ParticleSystem>().Play();
         rigidBody.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition;
-        rigidBody.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+        rigidBody.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotation;
 
         // Kinematic stops physics from moving the wreck while the explosion plays.
         rigidBody.isKinematic = true;
-        Destroy(CarExplosion, 2f);
+        Destroy(explosion, 2f);
 
     }
     void batteryEffectFunc() {
