@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Both Unity callbacks are empty, so attaching this adds no behaviour.
 /// </summary>
-public class CamerAbLURsYSTEM : MonoBehaviour 
+public class CameraBlurSystem : MonoBehaviour 
 {
 
 
