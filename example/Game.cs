@@ -236,7 +236,7 @@ public static class Game
 		car.rigidBody = truck;
 		car.myCar = truck.gameObject;
 		car.chasis = Obj ("Chasis");
-		car.wehhhhl = Obj ("Wheels");
+		car.wheels = Obj ("Wheels");
 		car.CarBody = Add<MeshRenderer> ("CarBody").gameObject;
 		car.CarDoors = Add<MeshRenderer> ("CarDoors").gameObject;
 		car.FL = Add<MeshRenderer> ("FL").gameObject;

@@ -11,7 +11,7 @@ public class CarGameManager : MonoBehaviour
     public Rigidbody rigidBody;
     public GameObject myCar;
     public GameObject chasis;
-    public GameObject wehhhhl;
+    public GameObject wheels;
     public probsSpawning probsspawningScript;
     public float blinkingtime;
     public Text lightCollisionTimerText;
@@ -257,7 +257,7 @@ public class CarGameManager : MonoBehaviour
         
         explosionSpawn();
         chasis.SetActive(false);
-        wehhhhl.SetActive(false);
+        wheels.SetActive(false);
         StartCoroutine(failedDelay());
 
 
