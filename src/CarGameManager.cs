@@ -50,7 +50,6 @@ public class CarGameManager : MonoBehaviour
     void Start()
     {
         lightobj.SetActive(false);
-        Rigidbody car = GetComponent<Rigidbody>();
         Blur = FindObjectOfType<CameraMotionBlur>();
         revivePoint.position = Car.position;
         // Every 3 s, starting at 0.3 s, the current car position becomes the revive point. A
@@ -126,8 +125,8 @@ public class CarGameManager : MonoBehaviour
         // Zero drag plus motion blur is the boost. batteryDelay restores drag 0.025 after 5 s.
         if (col.gameObject.tag == "battery") {
             LeanTween.moveX(batteryCollisionPanel.GetComponent<RectTransform>(), 150, 0.1f).setDelay(0.1f);
-            Blur.GetComponent<CameraMotionBlur>().enabled = true;
-            rigidBody.GetComponent<Rigidbody>().drag = 0;
+            Blur.enabled = true;
+            rigidBody.drag = 0;
             col.transform.localRotation = Quaternion.Euler(0,0,0);
             GameObject batteryObj = Instantiate(BatteryEffect.gameObject,col.transform.position,Quaternion.Euler(0,0,0)) as GameObject;
             batteryObj.GetComponent<ParticleSystem>().Play();
@@ -144,14 +143,14 @@ public class CarGameManager : MonoBehaviour
             // Non-kinematic hurdles react to collisions, so the enlarged car can shove them.
             // cupDelay freezes them again after 8 s.
             for(int i = 0; i < barrierHurdles.Length; ++i) {
-                Rigidbody rb = barrierHurdles[i].gameObject.GetComponent<Rigidbody>() as Rigidbody;
+                Rigidbody rb = barrierHurdles[i].GetComponent<Rigidbody>();
                 rb.isKinematic = false;
             }
             LeanTween.moveX(CupCollisionPanel.GetComponent<RectTransform>(), 50, 0.1f).setDelay(0.1f);
             // Each axis grows by 1.3. The restore sets scale to exactly 1, so two cups inside 8 s
             // reach 1.69 and still drop straight back to 1.
             transform.localScale = new Vector3(this.transform.localScale.x * 1.3f, this.transform.localScale.y*1.3f, this.transform.localScale.z*1.3f);
-            rigidBody.GetComponent<Rigidbody>().mass = 1000f;
+            rigidBody.mass = 1000f;
             GameObject cupEffectObj = Instantiate(CupEffect.gameObject, col.transform.position, col.transform.rotation) as GameObject;
             cupEffectObj.GetComponent<ParticleSystem>().Play();
             Destroy(cupEffectObj, 3f);
@@ -241,12 +240,12 @@ public class CarGameManager : MonoBehaviour
     IEnumerator cupDelay () {
         yield return new WaitForSeconds(8f);
         for(int i = 0; i < barrierHurdles.Length; ++i) {
-            Rigidbody rb = barrierHurdles[i].gameObject.GetComponent<Rigidbody>() as Rigidbody;
+            Rigidbody rb = barrierHurdles[i].GetComponent<Rigidbody>();
                 rb.isKinematic = true;
         }
         
         transform.localScale = new Vector3(1, 1, 1);
-        rigidBody.GetComponent<Rigidbody>().mass = 500f;
+        rigidBody.mass = 500f;
         LeanTween.moveX(CupCollisionPanel.GetComponent<RectTransform>(), 550, 0.1f).setDelay(0.1f);
        
         
@@ -274,8 +273,8 @@ public class CarGameManager : MonoBehaviour
 
         yield return new WaitForSeconds(5f);
  
-        Blur.GetComponent<CameraMotionBlur>().enabled = false;
-        rigidBody.GetComponent<Rigidbody>().drag = 0.025f;
+        Blur.enabled = false;
+        rigidBody.drag = 0.025f;
         LeanTween.moveX(batteryCollisionPanel.GetComponent<RectTransform>(), 550, 1f).setDelay(0.5f);
 
     }
@@ -283,8 +282,8 @@ public class CarGameManager : MonoBehaviour
 
         GameObject explosion = Instantiate(CarExplosion.gameObject,transform.position,Quaternion.Euler(new Vector3(270,90f,0))) as GameObject;
         explosion.GetComponent<ParticleSystem>().Play();
-        rigidBody.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition;
-        rigidBody.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotation;
+        rigidBody.constraints = RigidbodyConstraints.FreezePosition;
+        rigidBody.constraints |= RigidbodyConstraints.FreezeRotation;
 
         // Kinematic stops physics from moving the wreck while the explosion plays.
         rigidBody.isKinematic = true;

@@ -68,7 +68,7 @@ public class Levels : MonoBehaviour
 		donePressed=false;
 		
 		
-		SoundListner = FindObjectOfType<AudioListener>() as AudioListener;
+		SoundListner = FindObjectOfType<AudioListener>();
 		if (!LC)
 			Time.timeScale=1;
 		AD= FindObjectOfType<AdManager>();

@@ -57,12 +57,12 @@ public class MainMenu : MonoBehaviour {
 			LeanTween.scaleX (playBtnPointer, 1.2f, 0.5f).setLoopPingPong ();
 			LeanTween.scaleY (playBtnPointer, 1.2f, 0.5f).setLoopPingPong ();
 
-			Settings.GetComponent<Button> ().enabled = false;
-			MoreGames.GetComponent<Button> ().enabled = false;
+			Settings.enabled = false;
+			MoreGames.enabled = false;
 		} else {
 			playBtnPointer.SetActive (false);
-			Settings.GetComponent<Button> ().enabled = true;
-			MoreGames.GetComponent<Button> ().enabled = true;
+			Settings.enabled = true;
+			MoreGames.enabled = true;
 
 			if (PlayerPrefs.GetInt ("settingStatus") == 0) {
 				settingPointer.SetActive (true);
@@ -141,7 +141,7 @@ public class MainMenu : MonoBehaviour {
 			txtPrice.text="500";
 		}
 		else	if(PlayerPrefs.GetInt ("Truck2Lock")==0 && TruckNum==2 && PlayerPrefs.GetInt ("Coins") >= 500){
-			BtnLock.SetActive (false);;
+			BtnLock.SetActive (false);
 			BtnSelect.SetActive (false);
 			BtnBuy.SetActive (true);
 			txtPrice.enabled = false;
