@@ -127,8 +127,8 @@ public class CarGameManager : MonoBehaviour
             LeanTween.moveX(batteryCollisionPanel.GetComponent<RectTransform>(), 150, 0.1f).setDelay(0.1f);
             Blur.enabled = true;
             rigidBody.drag = 0;
-            col.transform.localRotation = Quaternion.Euler(0,0,0);
-            GameObject batteryObj = Instantiate(BatteryEffect.gameObject,col.transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+            col.transform.localRotation = Quaternion.identity;
+            GameObject batteryObj = Instantiate(BatteryEffect.gameObject,col.transform.position,Quaternion.identity) as GameObject;
             batteryObj.GetComponent<ParticleSystem>().Play();
             Destroy(batteryObj, 1f);
             Destroy(col.gameObject);
